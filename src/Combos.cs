@@ -2,6 +2,7 @@ using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using System;
 using System.Collections.Generic;
+using Mania;
 
 public static class Combos
 {
@@ -66,7 +67,7 @@ public static class Combos
     {
         if (Gamestate.CurrentGameState == Gamestate.GamestateMode.InGame)
         {
-            if (InGame.CurrentGameMode == InGame.GameMode.Campaign)
+            if (InGame.CurrentGameMode == InGame.GameMode.Arcade)
             {
                 lastPosition = position;
                 // Counts only during campaign play. The position of the latest hit anchors the
@@ -78,7 +79,7 @@ public static class Combos
     
     public static void Update()
     {
-        if (InGame.CurrentGameMode == InGame.GameMode.Campaign)
+        if (InGame.CurrentGameMode == InGame.GameMode.Arcade)
         {
             // Each bonus fires once per run: 5 adds 500 and 10 adds 1000. At 20 the count resets,
             // so bonuses can repeat every 20.
@@ -122,7 +123,7 @@ public static class Combos
     
     public static void Draw()
     {
-        if (InGame.CurrentGameMode == InGame.GameMode.Campaign)
+        if (InGame.CurrentGameMode == InGame.GameMode.Arcade)
         {
             Main.GDevice.RenderState.PointSpriteEnable = true;
             Main.GDevice.RenderState.AlphaBlendEnable = true;

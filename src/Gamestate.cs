@@ -1,5 +1,6 @@
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
+using Mania;
 
 /// <summary>
 /// Gamestate class. Methods to update and draw all the different gamestates

@@ -9,6 +9,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Xml.Serialization;
+using Mania;
 
 /// <summary>
 /// This is the main type for your game

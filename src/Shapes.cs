@@ -3,6 +3,7 @@ using System.Collections.Generic;
 
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework;
+using Mania;
 
 /// <summary>
 /// Shapes come from a fixed pool of MaxShapes objects that move between a free list and a used

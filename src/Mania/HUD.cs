@@ -252,7 +252,7 @@ namespace Mania
                 SpriteSortMode.Immediate, SaveStateMode.None);
 
             // Drawing score / time
-            if (InGame.CurrentGameMode == InGame.GameMode.Level)
+            if (InGame.CurrentGameMode == InGame.GameMode.Arcade)
             {
                 Menu.DrawString(Main.Miramonte36BoldShadowFont, Strings.Score, scoreTitleX, scoreTitleY,
                         1.0f, 1.0f, Color.White);

@@ -4,7 +4,6 @@ using Microsoft.Xna.Framework.Content;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Input;
-using Microsoft.Xna.Framework.Media;
 
 namespace Mania
 {
@@ -117,7 +116,7 @@ namespace Mania
             
             // Level mode shows the level banner set through LevelString, and other modes show the
             // generic get-ready text.
-            if (InGame.CurrentGameMode == InGame.GameMode.Level)
+            if (InGame.CurrentGameMode == InGame.GameMode.Arcade)
             {
                 Menu.DrawString(Main.Miramonte36BoldShadowFont, levelString, levelPosition.X, levelPosition.Y, 1.0f, 1.0f, colour);
             }

@@ -1,0 +1,76 @@
+// Stand-in for XNA 3.1's XACT audio (Microsoft.Xna.Framework.Audio): a device that can't be had here.
+// The engine, banks, cues and categories keep their state; no sound is made and no file is read.
+using System;
+using System.Collections.Generic;
+
+namespace Microsoft.Xna.Framework.Audio
+{
+    public enum AudioStopOptions { AsAuthored, Immediate }
+
+    public class AudioCategory
+    {
+        private float volume = 1.0f;
+        private bool paused;
+
+        public float Volume { get { return volume; } }
+        public bool IsPaused { get { return paused; } }
+
+        public void SetVolume(float volume) { this.volume = volume; }
+        public void Pause() { paused = true; }
+        public void Resume() { paused = false; }
+    }
+
+    public class AudioEngine : IDisposable
+    {
+        private Dictionary<string, AudioCategory> categories = new Dictionary<string, AudioCategory>();
+
+        public AudioEngine(string settingsFile) { }
+
+        public AudioCategory GetCategory(string name)
+        {
+            AudioCategory category;
+            if (!categories.TryGetValue(name, out category))
+            {
+                category = new AudioCategory();
+                categories.Add(name, category);
+            }
+            return category;
+        }
+
+        public void Update() { }
+        public void Dispose() { }
+    }
+
+    public class WaveBank : IDisposable
+    {
+        public WaveBank(AudioEngine audioEngine, string nonStreamingWaveBankFilename) { }
+        public void Dispose() { }
+    }
+
+    public class SoundBank : IDisposable
+    {
+        public SoundBank(AudioEngine audioEngine, string filename) { }
+
+        public Cue GetCue(string name) { return new Cue(name); }
+        public void PlayCue(string name) { new Cue(name).Play(); }
+        public void Dispose() { }
+    }
+
+    public class Cue : IDisposable
+    {
+        private string name;
+        private bool playing;
+
+        internal Cue(string name)
+        {
+            this.name = name;
+        }
+
+        public string Name { get { return name; } }
+        public bool IsPlaying { get { return playing; } }
+
+        public void Play() { playing = true; }
+        public void Stop(AudioStopOptions options) { playing = false; }
+        public void Dispose() { playing = false; }
+    }
+}
