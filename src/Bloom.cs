@@ -1,10 +1,17 @@
 using System;
+using System.IO;
+using System.Xml.Serialization;
 
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 
 public static class Bloom
 {
+    /// <summary>
+    /// The settings file, in the working folder.
+    /// </summary>
+    private const string SettingsFile = "BloomSettings.xml";
+
     private static BloomSettings bloomSettings = new BloomSettings();
 
     public static float GameFOV
@@ -789,11 +796,27 @@ public static class Bloom
         return (float)((1.0 / Math.Sqrt(2 * Math.PI * theta)) * Math.Exp(-(n * n) / (2 * theta * theta)));
     }
 
+    /// <summary>
+    /// Reads the settings that SaveSettings wrote, when the file is there.
+    /// </summary>
     static void LoadSettings()
     {
+        if (File.Exists(SettingsFile))
+        {
+            using (FileStream fs = File.Open(SettingsFile, FileMode.Open))
+            {
+                XmlSerializer serial = new XmlSerializer(typeof(BloomSettings));
+                bloomSettings = (BloomSettings)serial.Deserialize(fs);
+            }
+        }
     }
 
     public static void SaveSettings()
     {
+        using (FileStream fs = File.Create(SettingsFile))
+        {
+            XmlSerializer serial = new XmlSerializer(typeof(BloomSettings));
+            serial.Serialize(fs, bloomSettings);
+        }
     }
 }
