@@ -22,7 +22,10 @@ namespace Microsoft.Xna.Framework.Audio
 
     public class AudioEngine : IDisposable
     {
-        private Dictionary<string, AudioCategory> categories = new Dictionary<string, AudioCategory>();
+        /// <summary>
+        /// Categories are the settings file's, so every engine shares them by name.
+        /// </summary>
+        private static Dictionary<string, AudioCategory> categories = new Dictionary<string, AudioCategory>();
 
         public AudioEngine(string settingsFile) { }
 
