@@ -81,6 +81,18 @@ static class Harness
     }
 
     /// <summary>
+    /// Plays with the pad left alone until the condition holds, at most the given frames.
+    /// </summary>
+    public static bool Until(Func<bool> condition, int frames)
+    {
+        for (int i = 0; i < frames && !condition(); i++)
+        {
+            Play("1");
+        }
+        return condition();
+    }
+
+    /// <summary>
     /// Presses and releases an input.
     /// </summary>
     public static string Tap(string input)

@@ -40,6 +40,10 @@ namespace Highscores {
             global = this;
         }
 
+        public override void Initialize() {
+            Load();
+        }
+
         public override void Update(GameTime gameTime) {
             if (storageDevice == null && Main.StorageDevice != null) {
                 storageDevice = Main.StorageDevice;
