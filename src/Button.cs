@@ -401,10 +401,9 @@ public class Button
                 wasPressed = true;
             }
         }
-        else if (repeatSeconds > 0.0f)
+        else if (boPressed && repeatSeconds > 0.0f)
         {
-            // This branch runs whenever the previous state was down, even if it is up now, so
-            // heldTime can grow on the release frame.
+            // This branch runs only while the input stays down, so the release frame never fires.
             heldTime += deltaTime;
 
             // Once past the delay, each pass over repeatSeconds fires once and subtracts one

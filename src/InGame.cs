@@ -203,11 +203,6 @@ public static class InGame
         // Speed increment rate of the walls per level
         float levelIncrement = 0.11f;
 
-        // Set the start speed
-        currentSpeed = fStartingLevel + (level * levelIncrement);
-
-        // Start speed uses the level as it was before this reset, so a reset that returns to level
-        // 0 still starts from the old level's speed; for level 3 it is 0.7 + 3 * 0.11 = 1.03.
         if (resetLevel)
         {
             // Reset level passed
@@ -223,6 +218,10 @@ public static class InGame
             // Reset the cube
             Cube.Reset();
         }
+
+        // Set the start speed, from the level after any reset of it; for level 3 it is 0.7 + 3 *
+        // 0.11 = 1.03.
+        currentSpeed = fStartingLevel + (level * levelIncrement);
 
         if (resetTime)
         {
