@@ -281,7 +281,10 @@ public class Main : Microsoft.Xna.Framework.Game
     private void ResetDevice()
     {
         // Chooses the storage device once; the title's Start then loads the settings from it.
-        Microsoft.Xna.Framework.GamerServices.Guide.BeginShowStorageDeviceSelector(delegate(IAsyncResult result) { storageDevice = Microsoft.Xna.Framework.GamerServices.Guide.EndShowStorageDeviceSelector(result); }, null);
+        Microsoft.Xna.Framework.GamerServices.Guide.BeginShowStorageDeviceSelector(delegate(IAsyncResult result)
+        {
+            storageDevice = Microsoft.Xna.Framework.GamerServices.Guide.EndShowStorageDeviceSelector(result);
+        }, null);
     }
 
     /// <summary>

@@ -20,7 +20,7 @@ namespace Microsoft.Xna.Framework.Audio
         public void Resume() { paused = false; }
     }
 
-    public class AudioEngine : IDisposable
+    public class AudioEngine
     {
         /// <summary>
         /// Categories are the settings file's, so every engine shares them by name.
@@ -41,35 +41,28 @@ namespace Microsoft.Xna.Framework.Audio
         }
 
         public void Update() { }
-        public void Dispose() { }
     }
 
-    public class WaveBank : IDisposable
+    public class WaveBank
     {
         public WaveBank(AudioEngine audioEngine, string nonStreamingWaveBankFilename) { }
-        public void Dispose() { }
     }
 
-    public class SoundBank : IDisposable
+    public class SoundBank
     {
         public SoundBank(AudioEngine audioEngine, string filename) { }
 
-        public Cue GetCue(string name) { return new Cue(name); }
-        public void PlayCue(string name) { new Cue(name).Play(); }
-        public void Dispose() { }
+        public Cue GetCue(string name) { return new Cue(); }
+        public void PlayCue(string name) { new Cue().Play(); }
     }
 
     public class Cue : IDisposable
     {
-        private string name;
         private bool playing;
 
-        internal Cue(string name)
+        internal Cue()
         {
-            this.name = name;
         }
-
-        public string Name { get { return name; } }
         public bool IsPlaying { get { return playing; } }
 
         public void Play() { playing = true; }

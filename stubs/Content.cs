@@ -7,7 +7,7 @@ using Microsoft.Xna.Framework.Graphics;
 
 namespace Microsoft.Xna.Framework.Content
 {
-    public class ContentManager : IDisposable
+    public class ContentManager
     {
         private IServiceProvider serviceProvider;
         private Dictionary<string, object> loaded = new Dictionary<string, object>();
@@ -38,8 +38,6 @@ namespace Microsoft.Xna.Framework.Content
         {
             loaded.Clear();
         }
-
-        public void Dispose() { }
     }
 
     public class ContentLoadException : Exception

@@ -13,16 +13,13 @@ namespace Microsoft.Xna.Framework
     public class GameTime
     {
         private TimeSpan elapsedGameTime;
-        private TimeSpan totalGameTime;
 
-        public GameTime(TimeSpan totalGameTime, TimeSpan elapsedGameTime)
+        public GameTime(TimeSpan elapsedGameTime)
         {
-            this.totalGameTime = totalGameTime;
             this.elapsedGameTime = elapsedGameTime;
         }
 
         public TimeSpan ElapsedGameTime { get { return elapsedGameTime; } }
-        public TimeSpan TotalGameTime { get { return totalGameTime; } }
     }
 
     public class GameServiceContainer : IServiceProvider
@@ -37,20 +34,14 @@ namespace Microsoft.Xna.Framework
         }
     }
 
-    public class GameComponent : IDisposable
+    public class GameComponent
     {
-        private Game game;
-
         public GameComponent(Game game)
         {
-            this.game = game;
         }
-
-        public Game Game { get { return game; } }
 
         public virtual void Initialize() { }
         public virtual void Update(GameTime gameTime) { }
-        public void Dispose() { }
     }
 
     public class GameComponentCollection : List<GameComponent>
@@ -62,7 +53,7 @@ namespace Microsoft.Xna.Framework
         /// <summary>
         /// The fixed step of the stand-in's clock.
         /// </summary>
-        public static readonly TimeSpan FrameTime = TimeSpan.FromSeconds(1.0 / 60.0);
+        private static readonly TimeSpan FrameTime = TimeSpan.FromSeconds(1.0 / 60.0);
 
         private GameComponentCollection components = new GameComponentCollection();
         private GameServiceContainer services = new GameServiceContainer();
@@ -70,21 +61,10 @@ namespace Microsoft.Xna.Framework
         private bool started;
         private bool exiting;
         private int frame;
-        private TimeSpan totalTime;
 
         public GameComponentCollection Components { get { return components; } }
         public GameServiceContainer Services { get { return services; } }
         public bool IsFixedTimeStep { get; set; }
-
-        /// <summary>
-        /// Frames run so far.
-        /// </summary>
-        public int Frame { get { return frame; } }
-
-        /// <summary>
-        /// True once Exit has been called.
-        /// </summary>
-        public bool IsExiting { get { return exiting; } }
 
         protected virtual void Initialize()
         {
@@ -153,8 +133,7 @@ namespace Microsoft.Xna.Framework
             GamePad.Input = input;
             Gamer.SetSignedOut(input.SignOut);
 
-            totalTime += FrameTime;
-            GameTime gameTime = new GameTime(totalTime, FrameTime);
+            GameTime gameTime = new GameTime(FrameTime);
             Update(gameTime);
             if (BeginDraw())
             {

@@ -13,10 +13,10 @@ namespace Microsoft.Xna.Framework.Graphics
     public enum ShaderProfile { PS_2_0 }
     public enum MultiSampleType { None, FourSamples }
     public enum SurfaceFormat { Color }
-    public enum PrimitiveType { PointList, LineList, TriangleList, TriangleStrip }
-    public enum SpriteBlendMode { None, AlphaBlend, Additive }
-    public enum SpriteSortMode { Deferred, Immediate, Texture, BackToFront, FrontToBack }
-    public enum SaveStateMode { None, SaveState }
+    public enum PrimitiveType { PointList, LineList, TriangleList }
+    public enum SpriteBlendMode { None, AlphaBlend }
+    public enum SpriteSortMode { Deferred, Immediate }
+    public enum SaveStateMode { None }
     public enum SpriteEffects { None }
 
     [Serializable]
@@ -34,9 +34,9 @@ namespace Microsoft.Xna.Framework.Graphics
             this.a = (byte)a;
         }
 
-        public byte R { get { return r; } set { r = value; } }
-        public byte G { get { return g; } set { g = value; } }
-        public byte B { get { return b; } set { b = value; } }
+        public byte R { get { return r; } }
+        public byte G { get { return g; } }
+        public byte B { get { return b; } }
         public byte A { get { return a; } set { a = value; } }
 
         public static Color White { get { return new Color(255, 255, 255); } }
@@ -119,11 +119,6 @@ namespace Microsoft.Xna.Framework.Graphics
             renderTargets[renderTargetIndex] = renderTarget;
         }
 
-        public RenderTarget2D GetRenderTarget(int renderTargetIndex)
-        {
-            return renderTargets[renderTargetIndex];
-        }
-
         public void ResolveBackBuffer(ResolveTexture2D resolveTarget)
         {
             if (resolveTarget == null)
@@ -139,7 +134,6 @@ namespace Microsoft.Xna.Framework.Graphics
             {
                 case PrimitiveType.LineList: vertices = primitiveCount * 2; break;
                 case PrimitiveType.TriangleList: vertices = primitiveCount * 3; break;
-                case PrimitiveType.TriangleStrip: vertices = primitiveCount + 2; break;
             }
             if (VertexDeclaration == null || vertexOffset < 0 || vertexOffset + vertices > vertexData.Length)
             {
@@ -335,8 +329,6 @@ namespace Microsoft.Xna.Framework.Graphics
 
         public float GetValueSingle() { return (float)value; }
         public Vector3 GetValueVector3() { return (Vector3)value; }
-        public Matrix GetValueMatrix() { return (Matrix)value; }
-        public Texture2D GetValueTexture2D() { return (Texture2D)value; }
     }
 
     public class EffectParameterCollection
@@ -406,22 +398,18 @@ namespace Microsoft.Xna.Framework.Graphics
             passes = new EffectPass[] { new EffectPass(effect) };
         }
 
-        public int Count { get { return passes.Length; } }
         public EffectPass this[int index] { get { return passes[index]; } }
     }
 
     public class EffectTechnique
     {
-        private string name;
         private EffectPassCollection passes;
 
-        internal EffectTechnique(Effect effect, string name)
+        internal EffectTechnique(Effect effect)
         {
-            this.name = name;
             passes = new EffectPassCollection(effect);
         }
 
-        public string Name { get { return name; } }
         public EffectPassCollection Passes { get { return passes; } }
     }
 
@@ -445,7 +433,7 @@ namespace Microsoft.Xna.Framework.Graphics
                 EffectTechnique technique;
                 if (!techniques.TryGetValue(name, out technique))
                 {
-                    technique = new EffectTechnique(effect, name);
+                    technique = new EffectTechnique(effect);
                     techniques.Add(name, technique);
                 }
                 return technique;
