@@ -261,6 +261,7 @@ public class RuleTests
     [Fact]
     public void VolumesStepWithinTenStepsAndTheFrontEndDimsSoundEffects()
     {
+        Harness.Title("");
         AudioCategory music = new AudioEngine("").GetCategory("Music");
         AudioCategory sfx = new AudioEngine("").GetCategory("Sfx");
         try
@@ -322,6 +323,7 @@ public class RuleTests
     [Fact]
     public void HighscoresAreBestFirstAndLocalTablesHoldTheGamersOwn()
     {
+        Harness.Title("");
         HighscoreComponent.Global.ClearHighscores();
         string file = Path.Combine(Harness.Storage, "Mania", "highscores.xml");
         List<Highscore> table = new List<Highscore>();
