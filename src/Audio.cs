@@ -140,8 +140,8 @@ public static class Audio
         switch (audioEvent)
         {
             case Event.FrontendTheme:
-                // Only one music cue is kept. A playing theme is stopped and replaced, while a cue
-                // that exists but is not playing is played again as it is.
+                // Only one music cue is kept. A playing theme is stopped, and a held cue is released
+                // and replaced, playing or not, since a cue can be played only once.
                 if (cueMusic == null)
                 {
                     cueMusic = soundBank.GetCue("daydreaming");
@@ -151,8 +151,9 @@ public static class Audio
                     if (cueMusic.IsPlaying)
                     {
                         cueMusic.Stop(AudioStopOptions.AsAuthored);
-                        cueMusic = soundBank.GetCue("daydreaming");
                     }
+                    cueMusic.Dispose();
+                    cueMusic = soundBank.GetCue("daydreaming");
                 }
 
                 cueMusic.Play();
@@ -168,8 +169,9 @@ public static class Audio
                     if (cueMusic.IsPlaying)
                     {
                         cueMusic.Stop(AudioStopOptions.AsAuthored);
-                        cueMusic = soundBank.GetCue("diving-turtle");
                     }
+                    cueMusic.Dispose();
+                    cueMusic = soundBank.GetCue("diving-turtle");
                 }
 
                 cueMusic.Play();

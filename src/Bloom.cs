@@ -793,6 +793,12 @@ public static class Bloom
     {
         float theta = bloomSettings.bloomBlur;
 
+        // A spread of zero is no blur: the whole weight falls on the centre sample.
+        if (theta == 0)
+        {
+            return n == 0 ? 1 : 0;
+        }
+
         return (float)((1.0 / Math.Sqrt(2 * Math.PI * theta)) * Math.Exp(-(n * n) / (2 * theta * theta)));
     }
 

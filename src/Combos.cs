@@ -105,8 +105,8 @@ public static class Combos
                 ResetCount();
             }
 
-            // RemoveCombo shrinks this list during the loop, so the element after a removed one is
-            // skipped until the next update.
+            // RemoveCombo shrinks this list during the loop, so the index steps back to reach the
+            // element after a removed one.
             for (int i = 0; i < comboUsedList.Count; ++i)
             {
                 Combo combo = comboUsedList[i];
@@ -116,6 +116,7 @@ public static class Combos
                 if (combo.Position.Y > 3.0f)
                 {
                     RemoveCombo(combo);
+                    --i;
                 }
             }
         }
@@ -165,6 +166,7 @@ public class Combo
     }
     private VertexDeclaration vertexDeclaration = null;
     private Effect effect = null;
+    private Texture2D texture = null;
     private float time = 0.0f;
 
     public Combo(Effect effect)
@@ -178,8 +180,8 @@ public class Combo
     {
         vertex[0].Position = position;
         vertex[0].Color = Color.White;
-        // All popups share one Effect, so this texture binding holds until another popup is reset.
-        effect.Parameters["gTexture0"].SetValue(texture);
+        // All popups share one Effect, so each binds its own texture when it is drawn.
+        this.texture = texture;
         time = 0.0f;
     }
     
@@ -198,6 +200,7 @@ public class Combo
 
         effect.Parameters["gf4x4WorldViewProj"].SetValue(Camera.ViewProjection);
         effect.Parameters["gf4x4Proj"].SetValue(Camera.Projection);
+        effect.Parameters["gTexture0"].SetValue(texture);
         // Fades with height: alpha is 0.68 at 0.8 and reaches 0 at 2.5, before the popup is
         // removed at 3.0.
         effect.Parameters["gfAlpha"].SetValue(1.0f - (vertex[0].Position.Y / 2.5f));

@@ -174,11 +174,12 @@ public static class Glass {
               }
               break;
             default:
+              fDist = 0;
               break;
               }
 
               // The stretch sound plays once per shape, when it gets past 0.5; PopDone stops
-              // repeats. fDist keeps its last value for directions with no wall.
+              // repeats. Directions with no wall have no distance.
               if (fDist > MaxRippleHeight && !shape.PopDone) {
                   Audio.Play(Audio.Event.GlassStretch);
                   shape.PopDone = true;

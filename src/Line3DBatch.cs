@@ -61,8 +61,11 @@ public class Line3DBatch {
     public void End() {
         VertexPositionColor[] vertices = vertexList.ToArray();
 
-        // An empty list here still issues a draw with zero primitives.
-        graphicsDevice.DrawUserPrimitives<VertexPositionColor>(PrimitiveType.LineList, vertices, 0, vertexList.Count / 2);
+        // A draw needs at least one primitive, so an empty batch only ends the effect.
+        if (vertexList.Count > 0)
+        {
+            graphicsDevice.DrawUserPrimitives<VertexPositionColor>(PrimitiveType.LineList, vertices, 0, vertexList.Count / 2);
+        }
 
         basicEffect.CurrentTechnique.Passes[0].End();
         basicEffect.End();

@@ -122,6 +122,8 @@ public static class Shapes
                     canSpawnShape = true;
 
                     RemoveShape(shape);
+                    // The list has shrunk, so the next shape now sits at this index.
+                    i--;
                 }
                 else
                 {
@@ -143,6 +145,7 @@ public static class Shapes
                 if (shape.ShatteringFinished)
                 {
                     RemoveShape(shape);
+                    i--;
                 }
             }
         }

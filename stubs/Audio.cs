@@ -52,20 +52,36 @@ namespace Microsoft.Xna.Framework.Audio
     {
         public SoundBank(AudioEngine audioEngine, string filename) { }
 
-        public Cue GetCue(string name) { return new Cue(); }
-        public void PlayCue(string name) { new Cue().Play(); }
+        public Cue GetCue(string name) { return new Cue(name); }
+        public void PlayCue(string name) { new Cue(name).Play(); }
     }
 
+    /// <summary>
+    /// A cue plays once: Play on a cue that has played, or is playing, throws.
+    /// </summary>
     public class Cue : IDisposable
     {
+        private string name;
+        private bool played;
         private bool playing;
 
-        internal Cue()
+        internal Cue(string name)
         {
+            this.name = name;
         }
+
+        public string Name { get { return name; } }
         public bool IsPlaying { get { return playing; } }
 
-        public void Play() { playing = true; }
+        public void Play()
+        {
+            if (played)
+            {
+                throw new InvalidOperationException("The cue " + name + " has already been played.");
+            }
+            played = true;
+            playing = true;
+        }
         public void Stop(AudioStopOptions options) { playing = false; }
         public void Dispose() { playing = false; }
     }

@@ -129,6 +129,10 @@ namespace Microsoft.Xna.Framework.Graphics
 
         public void DrawUserPrimitives<T>(PrimitiveType primitiveType, T[] vertexData, int vertexOffset, int primitiveCount)
         {
+            if (primitiveCount <= 0)
+            {
+                throw new ArgumentOutOfRangeException("primitiveCount");
+            }
             int vertices = primitiveCount;
             switch (primitiveType)
             {
@@ -328,6 +332,7 @@ namespace Microsoft.Xna.Framework.Graphics
         }
 
         public float GetValueSingle() { return (float)value; }
+        public float[] GetValueSingleArray(int count) { return ((float[])value)[..count]; }
         public Vector3 GetValueVector3() { return (Vector3)value; }
     }
 

@@ -598,9 +598,7 @@ namespace Mania
             DrawString(Main.Miramonte20RegularFont, Strings.MenuHowToPlayLine6, MenuHowToPlayX, menuLineY += 30f, 1.0f, 1.0f, colUnSelected);
             DrawString(Main.Miramonte20RegularFont, Strings.MenuHowToPlayLine7, MenuHowToPlayX, menuLineY += 30f, 1.0f, 1.0f, colUnSelected);
             if (Main.CurrentLanguage != Main.Language.English) DrawString(Main.Miramonte20RegularFont, Strings.MenuHowToPlayLine8, MenuHowToPlayX, menuLineY += 30f, 1.0f, 1.0f, colUnSelected);
-            // Only 5 is added here, so this heading sits just below the previous line's position.
-            // Any change to the spacing above shifts it along with the rest.
-            DrawString(Main.Miramonte20BoldFont, Strings.MenuHowToPlayLine9, MenuHowToPlayX, menuLineY += 5f, 1.0f, 1.0f, colUnSelected);
+            DrawString(Main.Miramonte20BoldFont, Strings.MenuHowToPlayLine9, MenuHowToPlayX, menuLineY += 40f, 1.0f, 1.0f, colUnSelected);
             DrawString(Main.Miramonte20RegularFont, Strings.MenuHowToPlayLine10, MenuHowToPlayX, menuLineY += 30f, 1.0f, 1.0f, colUnSelected);
             DrawString(Main.Miramonte20RegularFont, Strings.MenuHowToPlayLine11, MenuHowToPlayX, menuLineY += 30f, 1.0f, 1.0f, colUnSelected);
             DrawString(Main.Miramonte20BoldFont, Strings.MenuHowToPlayLine12, MenuHowToPlayX, menuLineY += 40f, 1.0f, 1.0f, colUnSelected);
