@@ -1,5 +1,6 @@
 // Stand-in for XNA 3.1's XACT audio (Microsoft.Xna.Framework.Audio): a device that can't be had here.
-// The engine, banks, cues and categories keep their state; no sound is made and no file is read.
+// The engine, banks, cues and categories keep their state, and a cue plays only once; no sound is
+// made and no file is read.
 using System;
 using System.Collections.Generic;
 
