@@ -223,8 +223,8 @@ namespace Mania
                 // match in other game states.
                 if (Gamestate.CurrentGameState == Gamestate.GamestateMode.InGame)
                 {
-                    // EnergyBarY is 100, so each match is worth 100 points.
-                    Score += EnergyBarY;
+                    // Each match is worth 100 points.
+                    Score += 100;
                     Energy++;
                 }
                 deductTimeBonus = true;
@@ -343,10 +343,10 @@ namespace Mania
             // 825 pixel track.
             energyBarUnusedRect.X = energyBarUsedRect.X + energyBarUsedRect.Width;
             width = 825.0f * (0.2f * (EnergyMax - energy));
-            energyBarUnusedRect.Width = (int)(width);
+            energyBarUnusedRect.Width = (int)width;
             Menu.DrawSprite(energyBarRed, energyBarUnusedRect, Color.White);
 
-            float divPos = 825.0f / 5.0f;
+            float divPos = 825.0f / EnergyMax;
             // Four dividers are placed at each 165 pixel step between the five energy segments,
             // shifted 2 pixels left so they sit centred on the boundary.
             for (int n = 0; n < EnergyMax - 1; n++)
