@@ -77,7 +77,7 @@ public static class Frontend
         Audio.Play(Audio.Event.FrontendTheme);
         Audio.DimSfxVolume();
         
-        InGame.CurrentSpeed = 0.7f;
+        InGame.CurrentSpeed = InGame.SlowestSpeed;
 
 #if WINDOWS
 #else

@@ -166,8 +166,6 @@ public static class InGame
                     // Arcade scores of zero or less are not submitted.
                     if (HUD.Score > 0)
                     {   
-                        // Endurance ranks by time survived, so the ticks of the played-time clock
-                        // go in as the score.
                         HighscoreComponent.Global.SetNewScore(Main.Controller.ControllingPlayer, HUD.Score, "Arcade");
                     }
                 }
@@ -197,9 +195,6 @@ public static class InGame
             }
         }
 
-        // Staring speed
-        float fStartingLevel = SlowestSpeed;
-
         // Speed increment rate of the walls per level
         float levelIncrement = 0.11f;
 
@@ -221,7 +216,7 @@ public static class InGame
 
         // Set the start speed, from the level after any reset of it; for level 3 it is 0.7 + 3 *
         // 0.11 = 1.03.
-        currentSpeed = fStartingLevel + (level * levelIncrement);
+        currentSpeed = SlowestSpeed + (level * levelIncrement);
 
         if (resetTime)
         {
