@@ -1603,7 +1603,7 @@ public static class Frontend
 
         // Title
         if (Main.CurrentLanguage == Main.Language.French)
-            Menu.DrawString(Main.Miramonte40BoldFont, Mania.Strings.ExitToDashboard, 660, 348, 0.66405f, 0.703f, Menu.colTitle);
+            Menu.DrawString(Main.Miramonte40BoldFont, Mania.Strings.ExitToDashboard, Menu.MenuTitleX, Menu.MenuTitleY, 0.66405f, 0.703f, Menu.colTitle);
         else
             Menu.DrawMenuTitle(Mania.Strings.ExitToDashboard);
         

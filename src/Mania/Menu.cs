@@ -283,7 +283,7 @@ namespace Mania
             float menuIconY = MenuIconY;
             for (Int32 i = 0; i < numMenuItems; ++i)
             {
-                DrawSprite(arrow, menuIconX, menuIconY, 1f, 1f, 1f, currentMenuItem == i ? true : false);
+                DrawSprite(arrow, menuIconX, menuIconY, 1f, 1f, 1f, currentMenuItem == i);
                 menuIconY += MenuYLineSpacing;
             }
         }
@@ -297,7 +297,7 @@ namespace Mania
             float menuTextY = MenuTextY;
             for (Int32 i = 0; i < text.Length; ++i)
             {
-                DrawString(Main.Miramonte40BoldFont, text[i], menuTextX, menuTextY, FontScaleX, FontScaleY, currentMenuItem == i ? true : false);
+                DrawString(Main.Miramonte40BoldFont, text[i], menuTextX, menuTextY, FontScaleX, FontScaleY, currentMenuItem == i);
                 menuTextY += MenuYLineSpacing;
             }
         }
@@ -406,11 +406,11 @@ namespace Mania
         {
             if (Main.Controller.SwitchSticks)
             {
-                DrawString(Main.XBoxControllerFont, "\"", 630f, MenuControlsY, 0.5f, 0.5f, Color.White);
+                DrawString(Main.XBoxControllerFont, "\"", MenuControlsX, MenuControlsY, 0.5f, 0.5f, Color.White);
             }
             else
             {
-                DrawString(Main.XBoxControllerFont, " ", 630f, MenuControlsY, 0.5f, 0.5f, Color.White);
+                DrawString(Main.XBoxControllerFont, " ", MenuControlsX, MenuControlsY, 0.5f, 0.5f, Color.White);
             }
 
             DrawString(Main.Miramonte20BoldFont, Strings.Or, 725f, 490, 1f, 1f, colUnSelected);
@@ -421,11 +421,11 @@ namespace Mania
 
             if (Main.Controller.SwitchSticks)
             {
-                DrawString(Main.XBoxControllerFont, " ", 700f, 585f, 0.5f, 0.5f, Microsoft.Xna.Framework.Graphics.Color.White);
+                DrawString(Main.XBoxControllerFont, " ", 700f, 585f, 0.5f, 0.5f, Color.White);
             }
             else
             {
-                DrawString(Main.XBoxControllerFont, "\"", 700f, 585f, 0.5f, 0.5f, Microsoft.Xna.Framework.Graphics.Color.White);
+                DrawString(Main.XBoxControllerFont, "\"", 700f, 585f, 0.5f, 0.5f, Color.White);
             }
             DrawString(Main.Miramonte20BoldFont, "         " + Strings.RotateCamera, 885f, 620f, 1f, 1f, colUnSelected);
 
@@ -442,7 +442,7 @@ namespace Mania
         public static void DrawMenuSoundBar(Int32 currentLevel)
         {
             Int32 soundPercentage = currentLevel * 10;
-            DrawString(Main.Miramonte40BoldFont, soundPercentage.ToString() + "%", MenuSoundBarX, 550, 1f, 1f, colUnSelected);
+            DrawString(Main.Miramonte40BoldFont, soundPercentage.ToString() + "%", MenuSoundBarX, MenuSoundBarY, 1f, 1f, colUnSelected);
             // The fill bar's width scale is the percentage divided by 10.72. For example, 100%
             // gives a scale of about 9.33 and 0% gives zero width. The soundBar outline drawn next
             // sits on top of the fill.
@@ -496,7 +496,7 @@ namespace Mania
             }
             // The active option's label is drawn in colSelected so it reads on top of the
             // highlight bar, and the other label in colUnSelected.
-            DrawString(Main.Miramonte40BoldFont, Strings.Off, MenuVibrationX + xOff1, MenuVibrationY + yOff2, fontScaleX, fontScaleY, Main.Controller.Vibration == false ? true : false);
+            DrawString(Main.Miramonte40BoldFont, Strings.Off, MenuVibrationX + xOff1, MenuVibrationY + yOff2, fontScaleX, fontScaleY, !Main.Controller.Vibration);
             DrawString(Main.Miramonte40BoldFont, Strings.On, MenuVibrationX + xOff2, MenuVibrationY + yOff2, fontScaleX, fontScaleY, Main.Controller.Vibration);
         }
 
@@ -538,7 +538,7 @@ namespace Mania
                     break;
                 }
             }
-            DrawString(Main.Miramonte40BoldFont, Strings.No, MenuSwitchSticksX + xOff1, MenuSwitchSticksY + yOff2, fontScaleX, fontScaleY, Main.Controller.SwitchSticks == false ? true : false);
+            DrawString(Main.Miramonte40BoldFont, Strings.No, MenuSwitchSticksX + xOff1, MenuSwitchSticksY + yOff2, fontScaleX, fontScaleY, !Main.Controller.SwitchSticks);
             DrawString(Main.Miramonte40BoldFont, Strings.Yes, MenuSwitchSticksX + xOff2, MenuSwitchSticksY + yOff2, fontScaleX, fontScaleY, Main.Controller.SwitchSticks);
         }
 
@@ -579,7 +579,7 @@ namespace Mania
                     break;
                 }
             }
-            DrawString(Main.Miramonte40BoldFont, Strings.No, MenuCameraX + xOff1, MenuCameraY + yOff2, fontScaleX, fontScaleY, Camera.SwitchRotateDirection == false ? true : false);
+            DrawString(Main.Miramonte40BoldFont, Strings.No, MenuCameraX + xOff1, MenuCameraY + yOff2, fontScaleX, fontScaleY, !Camera.SwitchRotateDirection);
             DrawString(Main.Miramonte40BoldFont, Strings.Yes, MenuCameraX + xOff2, MenuCameraY + yOff2, fontScaleX, fontScaleY, Camera.SwitchRotateDirection);
         }
 
@@ -766,9 +766,8 @@ namespace Mania
         {
             Vector2 position = new Vector2(x * Main.DisplayScaleX, y * Main.DisplayScaleY);
             Vector2 scale = new Vector2(scalex * Main.DisplayScaleX, scaley * Main.DisplayScaleY);
-            Color color = col;
 
-            Main.SpriteBatch.DrawString(font, text, position, color, 0, Vector2.Zero, scale, SpriteEffects.None, 0);
+            Main.SpriteBatch.DrawString(font, text, position, col, 0, Vector2.Zero, scale, SpriteEffects.None, 0);
         }
 
         /// <summary>
