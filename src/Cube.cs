@@ -202,8 +202,8 @@ public static class Cube
 
     public static void Update()
     {
-        bool pressedForwardOrBack = false;
-        bool pressedLeftOrRight = false;
+        bool snappedForwardOrBack = false;
+        bool snappedLeftOrRight = false;
 
         float forwardBack = 0.0f;
         float leftRight = 0.0f;
@@ -231,7 +231,7 @@ public static class Cube
         // through the snap angles.
         if (forwardBack == 0.0f)
         {
-            pressedForwardOrBack = AngleSnap(ref xAxisVelocity, ref xAxisAngle);
+            snappedForwardOrBack = AngleSnap(ref xAxisVelocity, ref xAxisAngle);
         }
 
         UpdateVelocity(ref yAxisVelocity, leftRight);
@@ -239,11 +239,11 @@ public static class Cube
 
         if (leftRight == 0.0f)
         {
-            pressedLeftOrRight = AngleSnap(ref yAxisVelocity, ref yAxisAngle);
+            snappedLeftOrRight = AngleSnap(ref yAxisVelocity, ref yAxisAngle);
         }
 
         // Snapped is true only when both axes settled on a right angle this frame.
-        if (pressedForwardOrBack && pressedLeftOrRight)
+        if (snappedForwardOrBack && snappedLeftOrRight)
         {
             snapped = true;
         }

@@ -41,7 +41,7 @@ public class Shape
     EffectParameter camPosParam;
     EffectParameter rotTransTimeParam;
     Matrix world;
-    Matrix world2;
+    Matrix alignedWorld;
     Direction direction;
     float speed;
     int currentColour;
@@ -194,10 +194,10 @@ public class Shape
         else
             mesh.Effects[0].CurrentTechnique = mesh.Effects[0].Techniques["High"];
         model.CopyAbsoluteBoneTransformsTo(transforms);
-        // world2 is drawn, not world. For the aligning types world2 holds the blended rotation
-        // with world's translation, so Align must run in Update before Draw.
-        worldParam.SetValue(transforms[mesh.ParentBone.Index] * world2);
-        worldViewProjParam.SetValue(transforms[mesh.ParentBone.Index] * world2 * Camera.ViewProjection);
+        // alignedWorld is drawn, not world. For the aligning types alignedWorld holds the blended
+        // rotation with world's translation, so Align must run in Update before Draw.
+        worldParam.SetValue(transforms[mesh.ParentBone.Index] * alignedWorld);
+        worldViewProjParam.SetValue(transforms[mesh.ParentBone.Index] * alignedWorld * Camera.ViewProjection);
         colourLightParam.SetValue(Cube.coloursLight[currentColour]);
         colourDarkParam.SetValue(Cube.coloursDark[currentColour]);
         camPosParam.SetValue(Camera.InvView.Translation);
@@ -229,10 +229,10 @@ public class Shape
                     cubeMatrix = Matrix.CreateRotationZ(MathHelper.ToRadians(90.0f)) * Matrix.CreateRotationX(MathHelper.ToRadians(180.0f)) * Cube.World;
                     break;
             }
-            // Both quaternions come from rotation-only parts. Translation is restored on world2
-            // after the blend.
-            Quaternion fromQ1 = Quaternion.CreateFromRotationMatrix(world);
-            Quaternion fromQ2 = Quaternion.CreateFromRotationMatrix(cubeMatrix);
+            // Both quaternions come from rotation-only parts. Translation is restored on
+            // alignedWorld after the blend.
+            Quaternion fromQ = Quaternion.CreateFromRotationMatrix(world);
+            Quaternion toQ = Quaternion.CreateFromRotationMatrix(cubeMatrix);
             float dotProduct = 0.0f;
             switch (type)
             {
@@ -256,13 +256,13 @@ public class Shape
                 lerpAmount = 1.0f;
             // Quaternion.Lerp normalises its result, so q stays a valid rotation at any value from
             // 0 to 1.
-            Quaternion q = Quaternion.Lerp(fromQ1, fromQ2, lerpAmount);
-            world2 = Matrix.CreateFromQuaternion(q);
-            world2.Translation = world.Translation;
+            Quaternion q = Quaternion.Lerp(fromQ, toQ, lerpAmount);
+            alignedWorld = Matrix.CreateFromQuaternion(q);
+            alignedWorld.Translation = world.Translation;
         }
         else
         {
-            world2 = world;
+            alignedWorld = world;
         }
     }
 }
