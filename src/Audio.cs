@@ -43,7 +43,7 @@ public static class Audio
                 musicVolume = 10;
             }
 
-            musicCategory.SetVolume((float)musicVolume / 10.0f);
+            musicCategory.SetVolume(musicVolume / 10.0f);
         }
     }
 
@@ -67,7 +67,7 @@ public static class Audio
                 sfxVolume = 10;
             }
 
-            sfxCategory.SetVolume((float)sfxVolume / 10.0f);
+            sfxCategory.SetVolume(sfxVolume / 10.0f);
         }
     }
 
@@ -91,7 +91,7 @@ public static class Audio
                 menuVolume = 10;
             }
 
-            menuCategory.SetVolume((float)menuVolume / 10.0f);
+            menuCategory.SetVolume(menuVolume / 10.0f);
         }
     }
 

@@ -75,7 +75,7 @@ public static class Camera
     /// </summary>
     static Camera()
     {
-        Projection = Matrix.CreatePerspectiveFieldOfView(MathHelper.ToRadians(FOV), (float)(Main.GDevice.Viewport.Width) / (float)(Main.GDevice.Viewport.Height), CameraNearClip, CameraFarClip);
+        Projection = Matrix.CreatePerspectiveFieldOfView(MathHelper.ToRadians(FOV), (float)Main.GDevice.Viewport.Width / Main.GDevice.Viewport.Height, CameraNearClip, CameraFarClip);
         // Overwrites the previous line with the same FOV, using the viewport's own aspect ratio.
         Projection = Matrix.CreatePerspectiveFieldOfView(MathHelper.ToRadians(FOV), Main.GDevice.Viewport.AspectRatio, CameraNearClip, CameraFarClip);
     }

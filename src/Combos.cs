@@ -85,21 +85,21 @@ public static class Combos
             // so bonuses can repeat every 20.
             if (count == 5 && !fiveDone)
             {
-                Combo combo = AddCombo(lastPosition + offset, five);
+                AddCombo(lastPosition + offset, five);
                 fiveDone = true;
                 HUD.Score += 500;
                 Audio.Play(Audio.Event.Combo);
             }
             else if (count == 10 && !tenDone)
             {
-                Combo combo = AddCombo(lastPosition + offset, ten);
+                AddCombo(lastPosition + offset, ten);
                 tenDone = true;
                 HUD.Score += 1000;
                 Audio.Play(Audio.Event.Combo);
             }
             else if (count == 20)
             {
-                Combo combo = AddCombo(lastPosition + offset, twenty);
+                AddCombo(lastPosition + offset, twenty);
                 HUD.Score += 2000;
                 Audio.Play(Audio.Event.Combo);
                 ResetCount();

@@ -342,8 +342,8 @@ public class Main : Microsoft.Xna.Framework.Game
         Viewport viewport = GDevice.Viewport;
         // Ratio of the actual viewport to the requested 1920x1080. A 1280x720 viewport gives
         // 0.6667 on both axes.
-        displayScaleX = (float)viewport.Width / (float)graphicsDeviceManager.PreferredBackBufferWidth;
-        displayScaleY = (float)GDevice.Viewport.Height / (float)graphicsDeviceManager.PreferredBackBufferHeight;
+        displayScaleX = (float)viewport.Width / graphicsDeviceManager.PreferredBackBufferWidth;
+        displayScaleY = (float)GDevice.Viewport.Height / graphicsDeviceManager.PreferredBackBufferHeight;
     }
     
     public static void SetMainRenderTarget()
@@ -558,7 +558,6 @@ public class Main : Microsoft.Xna.Framework.Game
 
     private void PreparingDeviceSettings(object sender, PreparingDeviceSettingsEventArgs e)
     {
-        GraphicsAdapter adapter = e.GraphicsDeviceInformation.Adapter;
         // Asks for 4x multisampling each time device settings are prepared, together with
         // PreferMultiSampling.
         e.GraphicsDeviceInformation.PresentationParameters.MultiSampleQuality = 1;

@@ -26,8 +26,6 @@ public static class Sky {
         transforms = new Matrix[model.Bones.Count];
         model.CopyAbsoluteBoneTransformsTo(transforms);
 
-        world.M42 -= 0;
-
         worldViewProjParam = mesh.Effects[0].Parameters["gf4x4WorldViewProj"];
     }
 

@@ -148,10 +148,8 @@ namespace Microsoft.Xna.Framework
 
     public class GraphicsDeviceInformation
     {
-        private GraphicsAdapter adapter = new GraphicsAdapter();
         private PresentationParameters presentationParameters = new PresentationParameters();
 
-        public GraphicsAdapter Adapter { get { return adapter; } }
         public PresentationParameters PresentationParameters { get { return presentationParameters; } }
     }
 

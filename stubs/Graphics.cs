@@ -43,10 +43,6 @@ namespace Microsoft.Xna.Framework.Graphics
         public static Color Black { get { return new Color(0, 0, 0); } }
     }
 
-    public class GraphicsAdapter
-    {
-    }
-
     public class PresentationParameters
     {
         public int BackBufferWidth { get; set; }
