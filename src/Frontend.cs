@@ -244,7 +244,7 @@ public static class Frontend
             GamePadState gamePadState = GamePad.GetState(playerIndex);
 
             if (gamePadState.Buttons.Start == ButtonState.Pressed
-                || GamePad.GetState(playerIndex).Buttons.A == ButtonState.Pressed)
+                || gamePadState.Buttons.A == ButtonState.Pressed)
             {
                 Main.Controller.ControllingPlayer = playerIndex;
                 Main.Controller.Reset();

@@ -343,7 +343,7 @@ public class Main : Microsoft.Xna.Framework.Game
         // Ratio of the actual viewport to the requested 1920x1080. A 1280x720 viewport gives
         // 0.6667 on both axes.
         displayScaleX = (float)viewport.Width / graphicsDeviceManager.PreferredBackBufferWidth;
-        displayScaleY = (float)GDevice.Viewport.Height / graphicsDeviceManager.PreferredBackBufferHeight;
+        displayScaleY = (float)viewport.Height / graphicsDeviceManager.PreferredBackBufferHeight;
     }
     
     public static void SetMainRenderTarget()
@@ -607,9 +607,9 @@ public class Main : Microsoft.Xna.Framework.Game
                         Audio.DimSfxVolume();
                         // Menu volume comes from the sfx slot; it has no entry of its own.
                         Audio.MenuVolume = saveGame[1];
-                        controller.Vibration = saveGame[2] == 0 ? false : true;
-                        controller.SwitchSticks = saveGame[3] == 0 ? false : true;
-                        Camera.SwitchRotateDirection = saveGame[4] == 0 ? false : true;
+                        controller.Vibration = saveGame[2] != 0;
+                        controller.SwitchSticks = saveGame[3] != 0;
+                        Camera.SwitchRotateDirection = saveGame[4] != 0;
                     }
                 }
             }

@@ -137,7 +137,7 @@ public static class Splash
         // re-centre the logo.
         Viewport viewport = Main.GDevice.Viewport;
         halfViewportWidth = (float)viewport.Width / 2;
-        halfViewportHeight = (float)Main.GDevice.Viewport.Height / 2;
+        halfViewportHeight = (float)viewport.Height / 2;
         colour = Color.White;
     }
 }
